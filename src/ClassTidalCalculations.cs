@@ -1,0 +1,190 @@
+using System;
+using TorreVio;
+using System.Windows.Forms;
+using System.Data.OleDb;
+
+
+namespace TorreVio
+{
+    public class ClassTidalCalculations
+    {
+        DatasetWeather.standardportRow sp;
+        DatasetWeather.tidalpointRow tp;
+        //1st order potential - moon
+         private double m2a;
+        private double m2f;
+        //2nd order potential - sun
+         private double s2a;
+        private double s2f;
+        //1st order potential - moon/sun
+         private double k1a;
+        private double k1f;
+        private double o1a;
+        private double o1f;
+        DateTime tstart;
+
+        double pi; 
+
+        public Object StandardPort
+        {
+            set
+            {
+                sp = (DatasetWeather.standardportRow)value;
+            }
+        }
+        public Object TidalPoint
+        {
+            set
+            {
+                tp = (DatasetWeather.tidalpointRow)value;
+            }
+        }
+        public double GetTidalHeight(DateTime utc)
+        {
+            TimeSpan dtmp = utc - tstart;
+            double t = dtmp.TotalHours;
+            t = t + (double)sp.timezone;
+            double tshift;
+            if (tp != null)
+            {
+                // Time shift is the mean of the high and low water differences, e.g. HW +1.0 h and
+                // LW +0.5 h shift t by 0.75 h.
+                tshift = ((double)tp.HWdiffhrs + (double)tp.LWdiffhrs) / 2;
+                t = t - tshift;
+            }
+            // Each constituent adds amplitude times the cosine of its phase minus its speed in
+            // degrees per hour times t, so M2 turns 28.9841 degrees each hour. Dividing by 180/pi
+            // converts degrees to radians.
+            double angle = (m2a + sp.M2g) - 28.9841 * t;
+            angle = angle / (180.0 / pi);
+            double amp = m2f * sp.M2H;
+            double a = amp;
+
+            double b = (m2a + sp.M2g) / (180.0 / pi);
+            // moon component   
+          
+            double h = amp * Math.Cos(angle);
+
+            angle = (s2a + sp.S2g) - 30.000 * t;
+            angle = angle / (180.0 / pi);
+            amp = s2f * sp.S2H;
+            double cf = amp;
+            double d = (s2a + sp.S2g) / (180.0 / pi);
+            // sun component               
+            h = h + amp * Math.Cos(angle);
+
+            angle = (k1a + sp.K1g) - 15.0411 * t;
+            angle = angle / (180.0 / pi);
+            amp = k1f * sp.K1H;
+            
+            //moon/sun component
+            h = h + amp * Math.Cos(angle);
+
+            angle = (o1a + sp.O1g)- 13.9430 * t;
+            angle = angle / (180.0 / pi);
+            amp = o1f * sp.O1H;
+            h = h + amp * Math.Cos(angle);
+
+          
+            double arg = 12 / (180.0 / pi);
+            double se = a * a + cf * cf + 2 * a * cf * Math.Cos(d-b-arg);
+            double df = Math.Asin(cf / se * Math.Sin(d-b-arg));
+            if (cf > (a+se))
+            {
+                if (df > 0)
+                    df = pi - df;
+                else
+                    df = -1 * pi - df;
+            }
+            df = df * (180.0 / pi);
+
+            // The shallow water terms turn at 58 and 87 degrees per hour, take 2 and 3 times the
+            // combined phase df, and scale with se squared and cubed.
+            angle = (2 * df + sp.F4) - 58.000 * t;
+            angle = angle / (180.0 / pi);
+            amp = se * se * sp.f4;
+            h = h + amp * Math.Cos(angle);
+
+            angle = (3 * df + sp.F6) - 87.000 * t;
+            angle = angle / (180.0 / pi);
+            amp = se * se * se * sp.f6;
+            h = h + amp * Math.Cos(angle);
+
+            h = h + sp.ML;
+
+            if (tp != null)
+            {
+                // v is the relative departure from mean level, so above ML the high water
+                // difference is scaled in. With ML 2.0 and h 3.0, v is 0.5 and half of HWdiffmtr
+                // is added.
+                double v = (h - sp.ML) / sp.ML;
+                if (v > 0)
+                {
+                    h = h + v * tp.HWdiffmtr;
+                }
+                else {
+                    h = h + Math.Abs(v) * tp.LWdiffmtr;
+                }
+            }
+            return h;
+        }
+
+        public double GetCurrentSpeed(DateTime utc)
+        {
+            double spd = 0.0;
+            
+            if (tp != null)
+            {
+                // The current lags the height by maxcurtime hours, so height is read that much
+                // earlier.
+                TimeSpan ts = TimeSpan.FromHours(tp.maxcurtime);
+                utc = utc - ts;
+                DatasetWeather.tidalpointRow tm = tp;
+                // tp is cleared so the height comes from the standard port alone without secondary
+                // offsets, then restored before use.
+                tp = null;
+                double h = GetTidalHeight(utc);
+                tp = tm;
+                double g = h - sp.ML;
+                double v = g / sp.ML;
+                spd = v * tp.maxcurspd;
+                spd = Math.Abs(spd);
+            }
+            return spd;
+        }
+
+        public double GetCurrentDir(DateTime utc)
+        {
+            double dir = 0.0;
+
+            if (tp != null)
+            {
+                TimeSpan ts = TimeSpan.FromHours(tp.maxcurtime);
+                utc = utc - ts;
+                DatasetWeather.tidalpointRow tm = tp;
+                tp = null;
+                double h = GetTidalHeight(utc);
+                tp = tm;
+                double g = h - sp.ML;
+                double v = g / sp.ML;
+                if (v > 0)
+                {
+                    dir = tp.maxcurdir;
+                }
+                else {
+                    // Below mean level the current runs the opposite way.
+                    dir = tp.maxcurdir + 180.0;
+                }
+                
+                // Wraps into range, e.g. 270 + 180 = 450 becomes 90.
+                if (dir > 360)
+                {
+                    dir = dir - 360;
+                }
+            }
+            return dir;
+        }
+
+
+    }
+}
