@@ -25,6 +25,29 @@ namespace TorreVio
 
         double pi; 
 
+        public ClassTidalCalculations()
+        {
+            pi = Math.PI;
+            // t counts hours from 00:00 UTC on 1 January of the current year.
+            tstart = new DateTime(DateTime.UtcNow.Year, 1, 1, 0, 0, 0);
+            // Mean longitudes of the moon (s), the sun (h) and the moon's node (N) at tstart, in
+            // degrees, with T in Julian centuries from J2000.0.
+            double T = (tstart - new DateTime(2000, 1, 1, 12, 0, 0)).TotalDays / 36525.0;
+            double s = 218.3165 + 481267.8813 * T;
+            double h = 280.4661 + 36000.7698 * T;
+            double N = (125.0445 - 1934.1363 * T) / (180.0 / pi);
+            // Nodal factor f and argument a = -(V0 + u) of each constituent, since the phase is
+            // (a + g) - speed * t.
+            m2f = 1.0004 - 0.0373 * Math.Cos(N) + 0.0002 * Math.Cos(2 * N);
+            m2a = -((2 * h - 2 * s) - 2.14 * Math.Sin(N));
+            s2f = 1.0;
+            s2a = 0.0;
+            k1f = 1.0060 + 0.1150 * Math.Cos(N) - 0.0088 * Math.Cos(2 * N);
+            k1a = -((h + 90) - 8.86 * Math.Sin(N) + 0.68 * Math.Sin(2 * N));
+            o1f = 1.0089 + 0.1871 * Math.Cos(N) - 0.0147 * Math.Cos(2 * N);
+            o1a = -((h - 2 * s + 270) + 10.80 * Math.Sin(N) - 1.34 * Math.Sin(2 * N));
+        }
+
         public Object StandardPort
         {
             set
