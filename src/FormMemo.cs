@@ -90,7 +90,7 @@ namespace TorreVio
 			this.label3.Name = "label3";
 			this.label3.Size = new System.Drawing.Size(136, 20);
 			this.label3.TabIndex = 4;
-			this.label3.Text = "Sent (UTC):";
+			this.label3.Text = "Date sent:";
 			// 
 			// label4
 			// 
