@@ -20,7 +20,7 @@ namespace TorreVio.Tests
 			Directory.CreateDirectory(folder);
 			foreach (DataSet data in new DataSet[] {new DatasetRoutes(), new DatasetVoyages(), new DatasetWeather()})
 			{
-				data.ReadXml("data/exchange.xml");
+				data.ReadXml(ImportTests.Exchange);
 				data.WriteXml(Path.Combine(folder, data.DataSetName + ".xml"));
 			}
 			DatasetPresentRoute present = new DatasetPresentRoute();
