@@ -26,25 +26,11 @@ namespace TorreVio
 		private System.Windows.Forms.CheckBox checkBoxThisShipOnly;
 		private System.Windows.Forms.TextBox textBoxMemo;
 
-		private System.ComponentModel.Container components = null;
-
 		public FormMemo()
 		{
 			InitializeComponent();
 			this.CancelClicked += new DefaultDialog.ButtonClickDelegate(FormMemo_CancelClicked);
 			this.OKClicked += new DefaultDialog.ButtonClickDelegate(FormMemo_OKClicked);
-		}
-
-		protected override void Dispose( bool disposing )
-		{
-			if( disposing )
-			{
-				if (components != null) 
-				{
-					components.Dispose();
-				}
-			}
-			base.Dispose( disposing );
 		}
 
 		#region Windows Form Designer generated code

@@ -24,25 +24,11 @@ namespace TorreVio
 		private System.Windows.Forms.DateTimePicker dateTimePickerStart;
 		private System.Windows.Forms.DateTimePicker dateTimePickerEnd;
 
-		private System.ComponentModel.Container components = null;
-
 		public FormPort()
 		{
 			InitializeComponent();
 			this.CancelClicked += new DefaultDialog.ButtonClickDelegate(FormPort_CancelClicked);
 			this.OKClicked += new DefaultDialog.ButtonClickDelegate(FormPort_OKClicked);
-		}
-
-		protected override void Dispose( bool disposing )
-		{
-			if( disposing )
-			{
-				if (components != null) 
-				{
-					components.Dispose();
-				}
-			}
-			base.Dispose( disposing );
 		}
 
 		#region Windows Form Designer generated code

@@ -21,25 +21,12 @@ namespace TorreVio
 		private System.Windows.Forms.TextBox textBoxRemarks;
 
 		private DatasetRoutes.routeRow route = null;
-		private System.ComponentModel.Container components = null;
 
 		public FormRouteProps()
 		{
 			InitializeComponent();
 			this.CancelClicked += new DefaultDialog.ButtonClickDelegate(FormRouteProps_CancelClicked);
 			this.OKClicked += new DefaultDialog.ButtonClickDelegate(FormRouteProps_OKClicked);
-		}
-
-		protected override void Dispose( bool disposing )
-		{
-			if( disposing )
-			{
-				if (components != null) 
-				{
-					components.Dispose();
-				}
-			}
-			base.Dispose( disposing );
 		}
 
 		#region Windows Form Designer generated code

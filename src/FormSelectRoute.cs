@@ -15,25 +15,11 @@ namespace TorreVio
 		private System.Windows.Forms.Label label1;
 		private System.Windows.Forms.ListBox listBoxRoutes;
 
-		private System.ComponentModel.Container components = null;
-
 		public FormSelectRoute()
 		{
 			InitializeComponent();
 			this.CancelClicked += new DefaultDialog.ButtonClickDelegate(FormSelectRoute_CancelClicked);
 			this.OKClicked += new DefaultDialog.ButtonClickDelegate(FormSelectRoute_OKClicked);
-		}
-
-		protected override void Dispose( bool disposing )
-		{
-			if( disposing )
-			{
-				if (components != null) 
-				{
-					components.Dispose();
-				}
-			}
-			base.Dispose( disposing );
 		}
 
 		#region Windows Form Designer generated code
