@@ -1,6 +1,5 @@
 using System;
 using System.Drawing;
-using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
@@ -10,11 +9,6 @@ namespace TorreVio.Tests
 	{
 		private const int centerX = 300, centerY = 200;
 
-		private static void call(FormShowChart chart, string method, params object[] args)
-		{
-			typeof(FormShowChart).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(chart, args);
-		}
-
 		/// <summary>
 		/// The sheet as the panel's Paint handler draws it on a 600 x 400 panel.
 		/// </summary>
@@ -23,14 +17,14 @@ namespace TorreVio.Tests
 			Bitmap sheet = new Bitmap(2 * centerX, 2 * centerY);
 			using (Graphics g = Graphics.FromImage(sheet))
 			{
-				call(chart, "panel1_Paint", null, new PaintEventArgs(g, new Rectangle(0, 0, sheet.Width, sheet.Height)));
+				DialogTests.call(chart, "panel1_Paint", null, new PaintEventArgs(g, new Rectangle(0, 0, sheet.Width, sheet.Height)));
 			}
 			return sheet;
 		}
 
 		private static void click(FormShowChart chart, string button)
 		{
-			call(chart, "toolBar1_ButtonClick", null, new ToolBarButtonClickEventArgs((ToolBarButton)StartTests.Field(chart, button)));
+			DialogTests.call(chart, "toolBar1_ButtonClick", null, new ToolBarButtonClickEventArgs((ToolBarButton)StartTests.Field(chart, button)));
 		}
 
 		/// <summary>

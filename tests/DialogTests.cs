@@ -29,7 +29,7 @@ namespace TorreVio.Tests
 			Assert.Equal(DialogResult.Cancel, Click(new FormVoyageCalc(), "buttonCancel"));
 		}
 
-		private static object call(object form, string method, params object[] args)
+		internal static object call(object form, string method, params object[] args)
 		{
 			return form.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, args);
 		}

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
@@ -31,7 +30,7 @@ namespace TorreVio.Tests
 			form.Show();
 			foreach (string step in new string[] {"importRouteData", "importVoyageData", "importWeather"})
 			{
-				typeof(FormImport).GetMethod(step, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, null);
+				DialogTests.call(form, step);
 			}
 			return form;
 		}
