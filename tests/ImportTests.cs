@@ -17,13 +17,13 @@ namespace TorreVio.Tests
 		private readonly DatasetWeather weather = new DatasetWeather();
 
 		/// <summary>
-		/// Loads the exchange file into an import dialog for the test's DataSets and merges it as
+		/// Loads an exchange file into an import dialog for the test's DataSets and merges it as
 		/// OK does, without OK's closing message box.
 		/// </summary>
-		private FormImport import()
+		private FormImport import(string file)
 		{
 			FormImport form = new FormImport();
-			form.FileName = Exchange;
+			form.FileName = file;
 			form.VoyageData = voyages;
 			form.RouteData = routes;
 			form.WeatherData = weather;
@@ -48,7 +48,7 @@ namespace TorreVio.Tests
 		[Fact]
 		public void ImportListsTheFileAndMergesItIntoTheCallersData()
 		{
-			FormImport form = import();
+			FormImport form = import(Exchange);
 			TreeView tree = (TreeView)StartTests.Field(form, "treeView1");
 			Assert.Equal("Vessels(Northern Tern(2026-041;2026-042;Onboard charts;););"
 				+ "Ports and routes(Cape Town(Approach Cape Town;);Rotterdam(Approach Rotterdam;););"
@@ -89,7 +89,7 @@ namespace TorreVio.Tests
 			v1.navigator = "N. Kept";
 			voyages.voyage.AddvoyageRow(v1);
 
-			import().Dispose();
+			import(Exchange).Dispose();
 
 			Assert.Equal("Cape Town", port.Name);
 			Assert.Equal("South Africa", port.Country);
@@ -113,6 +113,25 @@ namespace TorreVio.Tests
 		}
 
 		[Fact]
+		public void ARecordThatLeavesOutItsTextsIsListedAndKeepsTheExistingTexts()
+		{
+			routes.arrivalport.AddarrivalportRow("ZACPT", "Cape Town", "ZA", "CPT", 0, 0, 14, 0, 0, false, DateTime.Today, DateTime.Today, 2);
+			DatasetVoyages.vesselRow vessel = voyages.vessel.NewvesselRow();
+			vessel.IMOnr = "9300001";
+			vessel.Name = "Northern Tern";
+			voyages.vessel.AddvesselRow(vessel);
+
+			FormImport form = import(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", "partial.xml"));
+			Assert.Equal("Vessels(;);Ports and routes(;);", texts(((TreeView)StartTests.Field(form, "treeView1")).Nodes));
+			form.Dispose();
+
+			Assert.Equal("Northern Tern", vessel.Name);
+			Assert.Equal("PBTX", vessel.Callsign);
+			Assert.Equal("Cape Town", routes.arrivalport.FindByID("ZACPT").Name);
+			Assert.Equal(15.5, routes.arrivalport.FindByID("ZACPT").maxdraft);
+		}
+
+		[Fact]
 		public void WeatherRowsAreReplacedWholeSoThatTheFilesNullsClearValues()
 		{
 			DatasetWeather.standardportRow sp = weather.standardport.NewstandardportRow();
@@ -122,7 +141,7 @@ namespace TorreVio.Tests
 			weather.standardport.AddstandardportRow(sp);
 			weather.storm.AddstormRow("S1", "Old name");
 
-			import().Dispose();
+			import(Exchange).Dispose();
 
 			Assert.Single(weather.standardport);
 			Assert.Equal(1.0, weather.standardport.FindByID("SP1").ML);

@@ -1,7 +1,7 @@
 /*
  * Stand-in for the native navigation library N2R600 that the plotting sheet (FormShowChart)
  * calls through DllImport("N2R600.dll"); the real library is not part of the project. Built by
- * src/TorreVio.csproj into libN2R600.so, which Mono finds for "N2R600.dll".
+ * src/PassagePlanner.csproj into libN2R600.so, which Mono finds for "N2R600.dll".
  *
  * Positions are signed decimal degrees (north and east positive), distances nautical miles,
  * bearings degrees true from 0 to 360. grc arrives as a 4-byte BOOL: non-zero sails the great
