@@ -219,9 +219,9 @@ namespace TorreVio
 				// The dataset is stored before binding because binding can raise
 				// SelectedIndexChanged, whose handler reads it.
 				dataset = (DatasetRoutes)value;
-				comboBoxPort.DataSource    = dataset.arrivalport;
 				comboBoxPort.DisplayMember = "Name";
 				comboBoxPort.ValueMember   = "ID";
+				comboBoxPort.DataSource    = dataset.arrivalport;
 			}
 		}
 

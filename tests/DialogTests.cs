@@ -66,9 +66,12 @@ namespace TorreVio.Tests
 			routes.ReadXml(ImportTests.Exchange);
 			FormMemoList memos = new FormMemoList();
 			memos.DatasetRoutes = routes;
+			// With no voyage selected FormMain sets only DatasetRoutes: the shown first port's memos are listed.
+			ListView list = (ListView)StartTests.Field(memos, "listViewMemos");
+			Assert.Equal("ZACPT", ((ComboBox)StartTests.Field(memos, "comboBoxPort")).SelectedValue);
+			Assert.Equal("Port Control|Pilot boarding;Agent|Berth 5;", lines(list));
 			memos.SelectedPort = routes.arrivalport.FindByID("ZACPT");
 			memos.Show();
-			ListView list = (ListView)StartTests.Field(memos, "listViewMemos");
 			Assert.Equal("Port Control|Pilot boarding;Agent|Berth 5;", lines(list));
 
 			((ComboBox)StartTests.Field(memos, "comboBoxPort")).SelectedValue = "NLRTM";
