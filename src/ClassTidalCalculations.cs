@@ -110,7 +110,7 @@ namespace TorreVio
 
           
             double arg = 12 / (180.0 / pi);
-            double se = a * a + cf * cf + 2 * a * cf * Math.Cos(d-b-arg);
+            double se = Math.Sqrt(a * a + cf * cf + 2 * a * cf * Math.Cos(d-b-arg));
             double df = Math.Asin(cf / se * Math.Sin(d-b-arg));
             if (cf > (a+se))
             {

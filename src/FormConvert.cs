@@ -333,7 +333,7 @@ namespace TorreVio
 							sw.WriteLine(line);
 							line = "Wp " + counter.ToString() + " " + v.waypointRow.name;
 							sw.WriteLine(line);
-							line = "Lat  " + getEcdisDegString(v.waypointRow.latitude);
+							line = "Lat  " + getEcdisDegString(v.waypointRow.latitude, 2);
 							// Zero counts as north here and as east for longitude.
 							if (v.waypointRow.latitude < 0)
 							{
@@ -343,7 +343,7 @@ namespace TorreVio
 							{
 								line += "N ";
 							}
-							line += "Lon " + getEcdisDegString(v.waypointRow.longitude);
+							line += "Lon " + getEcdisDegString(v.waypointRow.longitude, 3);
 							if (v.waypointRow.longitude < 0)
 							{
 								line += "W";
@@ -373,13 +373,15 @@ namespace TorreVio
 					}
 				}
 			}
+			frm.Dispose();
 		}
 		/// <summary>
 		/// Get a string with degrees
 		/// </summary>
 		/// <param name="deg"></param>
+		/// <param name="digits">the degree digits that decodePosition reads: 2 for latitude, 3 for longitude</param>
 		/// <returns></returns>
-		private string getEcdisDegString(double deg)
+		private string getEcdisDegString(double deg, int digits)
 		{
 			if (deg < 0)
 			{
@@ -391,8 +393,8 @@ namespace TorreVio
 			hdeg = (int)deg;
 			ldeg = (deg - hdeg) * 60;
 			// The sign is already stripped, so the caller adds the hemisphere letter. Example:
-			// -4.25 gives "4ø15.000000".
-			returnvalue = hdeg.ToString() + "ø" + ldeg.ToString("f6");
+			// -4.25 with 3 digits gives "004ø15.000000".
+			returnvalue = hdeg.ToString("D" + digits) + "ø" + ldeg.ToString("f6");
 			return returnvalue;
 		}
 
@@ -414,7 +416,7 @@ namespace TorreVio
 				r = routedata.route.NewrouteRow();
 				r.datecreated = DateTime.UtcNow;
 				r.description = "";
-				r.ID = "ECDISImport" + DateTime.UtcNow.ToString("ddmmyyyHHmmss");
+				r.ID = "ECDISImport" + DateTime.UtcNow.ToString("ddMMyyyHHmmss");
 				r.lastcorrection = DateTime.UtcNow;
 				r.leastdepth = 10;
 				r.remarks = "";
@@ -453,7 +455,7 @@ namespace TorreVio
 									//new waypoint detected first
 									w = routedata.waypoint.NewwaypointRow();
 									// The counter keeps waypoint IDs distinct within one import.
-									w.ID = "ECDIS-IMPORT" + counter.ToString() + DateTime.UtcNow.ToString("ddmmyyyHHmmss");
+									w.ID = "ECDIS-IMPORT" + counter.ToString() + DateTime.UtcNow.ToString("ddMMyyyHHmmss");
 									w.chartdepth = 0;
 									w.hasmaxspd = false;
 									w.latitude = 0;
@@ -490,6 +492,7 @@ namespace TorreVio
 								}
 							}
 						}
+						sr.Close();
 
 						MessageBox.Show("Route has been imported, you need to create a voyage to this destination port in order to be able to use this route", "Done", MessageBoxButtons.OK, MessageBoxIcon.Information);
 					}
@@ -503,6 +506,7 @@ namespace TorreVio
 					r.Delete();
 				}
 				
+				frm.Dispose();
 			}
 		}
 

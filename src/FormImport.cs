@@ -563,7 +563,7 @@ namespace TorreVio
 
 		/// <summary>
 		/// The steps run in order with no rollback. If one step throws, the steps before it stay
-		/// merged and the later ones are skipped.
+		/// merged, the later ones are skipped and the dialog closes with Abort.
 		/// </summary>
 		private void buttonOK_Click(object sender, System.EventArgs e)
 		{
@@ -576,9 +576,9 @@ namespace TorreVio
 			}
 			catch(Exception ex)
 			{
-				// Because buttonOK has DialogResult.OK, the dialog still closes with OK after this
-				// message.
+				// buttonOK has DialogResult.OK, which a failed import does not return.
 				MessageBox.Show(ex.Message,"Import failed",MessageBoxButtons.OK,MessageBoxIcon.Error);
+				this.DialogResult=DialogResult.Abort;
 			}
 		}
 

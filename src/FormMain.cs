@@ -240,6 +240,7 @@ namespace TorreVio
 				frm.RouteData = routedata;
 				frm.WeatherData = weatherdata;
 				frm.ShowDialog(this);
+				frm.Dispose();
 			}
 		}
 
@@ -248,6 +249,7 @@ namespace TorreVio
 			FormConvert frm = new FormConvert();
 			frm.RouteData = routedata;
 			frm.ShowDialog(this);
+			frm.Dispose();
 		}
 
 		private void menuItemExit_Click(object sender, System.EventArgs e)
@@ -282,6 +284,7 @@ namespace TorreVio
 				voyage.useukccor   = frm.HasUKCCorrection;
 				voyage.usewindcor  = frm.HasWindCorrection;
 			}
+			frm.Dispose();
 		}
 
 		private void menuItemChart_Click(object sender, System.EventArgs e)
@@ -313,6 +316,7 @@ namespace TorreVio
 				}
 			}
 			frm.ShowDialog(this);
+			frm.Dispose();
 		}
 
 		private void menuItemNavWarning_Click(object sender, System.EventArgs e)
@@ -332,6 +336,7 @@ namespace TorreVio
 			{
 				weatherdata.navwarning.AddnavwarningRow(row);
 			}
+			frm.Dispose();
 		}
 	}
 }

@@ -300,6 +300,7 @@ namespace TorreVio
 					MessageBox.Show( ex.Message, "Error inserting new port", MessageBoxButtons.OK, MessageBoxIcon.Error );
 				}
 			}
+			frmPort.Dispose();
 		}
 
 		private void buttonNewMemo_Click(object sender, System.EventArgs e)
@@ -328,6 +329,7 @@ namespace TorreVio
 					MessageBox.Show( ex.Message, "Error inserting memo", MessageBoxButtons.OK, MessageBoxIcon.Error );
 				}
 			}
+			frmMemo.Dispose();
 		}
 
 		private void buttonEditMemo_Click(object sender, System.EventArgs e)
@@ -360,6 +362,7 @@ namespace TorreVio
 				currentRow.utc             = frmMemo.DateSend;
 				ShowMemos();
 			}
+			frmMemo.Dispose();
 		}
 
 		private void listViewMemos_DoubleClick(object sender, System.EventArgs e)

@@ -338,9 +338,17 @@ namespace TorreVio
 
 		private void buttonOK_Click(object sender, System.EventArgs e)
 		{
+			// After an error the position is checked again, so the flag stays set only while a
+			// value is still wrong, and the dialog stays open until it is put right.
+			if (haserrors)
+			{
+				haserrors=false;
+				textBoxLatDeg_Leave(null, null);
+				textBoxLonDeg_Leave(null, null);
+			}
 			// The designer gives this button no DialogResult, so this assignment is what closes
 			// the modal dialog with OK.
-			this.DialogResult=DialogResult.OK;
+			if (!haserrors) this.DialogResult=DialogResult.OK;
 		}
 
 		private void textBoxLatDeg_Leave(object sender, System.EventArgs e)

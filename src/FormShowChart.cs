@@ -324,8 +324,9 @@ namespace TorreVio
 		{
 			e.Graphics.Clear(Color.White);
 
-			centerX = e.ClipRectangle.Width/2;
-			centerY = e.ClipRectangle.Height/2;
+			// The centre is that of the whole panel, also when only a part of it is repainted.
+			centerX = panel1.ClientSize.Width/2;
+			centerY = panel1.ClientSize.Height/2;
 			
 			//first draw the chart frame
 			drawChartFrame(sender,e.Graphics);
@@ -480,6 +481,9 @@ namespace TorreVio
 					}
 				}
 			}
+			theFont.Dispose();
+			theRedPen.Dispose();
+			theOrangePen.Dispose();
 		}
 
 		private void drawChartFrame(object sender, Graphics dc)
@@ -548,6 +552,8 @@ namespace TorreVio
 				
 				f = f+10;
 			}
+			theFont.Dispose();
+			thePen.Dispose();
 		}
 
 		/// <summary>
@@ -692,6 +698,8 @@ namespace TorreVio
 				theFirst.x = theSecond.x;
 				theFirst.y = theSecond.y;
 			}
+			theFont.Dispose();
+			thePen.Dispose();
 		}
 
 		private void drawWeather(object sender, Graphics dc)
@@ -737,6 +745,9 @@ namespace TorreVio
 					}
 				}
 			}
+			theFont.Dispose();
+			wndPen.Dispose();
+			crnPen.Dispose();
 		}
 
 		public Object PresentVoyage
@@ -775,6 +786,8 @@ namespace TorreVio
 				theFirst.x = theSecond.x;
 				theFirst.y = theSecond.y;
 			}
+			theFont.Dispose();
+			thePen.Dispose();
 		}
 
 		public bool ShowPrintPreview
@@ -792,9 +805,14 @@ namespace TorreVio
 		{
 			//set-up the page
 			pageSetupDialog1.Document = printDocument1;
-			pageSetupDialog1.ShowDialog();
+			// Cancel in the page setup prints nothing.
+			if (pageSetupDialog1.ShowDialog() != DialogResult.OK)
+			{
+				return;
+			}
 			
 			//hook up the pageprint handler
+			printDocument1.PrintPage -= new System.Drawing.Printing.PrintPageEventHandler(this.printDocument1_PrintPage);
 			printDocument1.PrintPage += new System.Drawing.Printing.PrintPageEventHandler(this.printDocument1_PrintPage);
 			
 			// Set through ShowPrintPreview, which defaults to false.

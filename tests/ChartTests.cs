@@ -10,14 +10,20 @@ namespace TorreVio.Tests
 		private const int centerX = 300, centerY = 200;
 
 		/// <summary>
-		/// The sheet as the panel's Paint handler draws it on a 600 x 400 panel.
+		/// The sheet as the panel's Paint handler draws it on a 600 x 400 panel, whole or only the part
+		/// that is repainted.
 		/// </summary>
-		private static Bitmap paint(FormShowChart chart)
+		private static Bitmap paint(FormShowChart chart, Rectangle? part = null)
 		{
 			Bitmap sheet = new Bitmap(2 * centerX, 2 * centerY);
+			Control panel = (Control)StartTests.Field(chart, "panel1");
+			panel.Dock = DockStyle.None;
+			panel.Size = sheet.Size;
+			Rectangle clip = part ?? new Rectangle(0, 0, sheet.Width, sheet.Height);
 			using (Graphics g = Graphics.FromImage(sheet))
 			{
-				DialogTests.call(chart, "panel1_Paint", null, new PaintEventArgs(g, new Rectangle(0, 0, sheet.Width, sheet.Height)));
+				g.SetClip(clip);
+				DialogTests.call(chart, "panel1_Paint", null, new PaintEventArgs(g, clip));
 			}
 			return sheet;
 		}
@@ -68,6 +74,9 @@ namespace TorreVio.Tests
 			Bitmap sheet = paint(chart);
 			Assert.True(routeAt(sheet, centerX + dx, centerY + dy));
 			Assert.False(routeAt(sheet, centerX + 1.3 * dx, centerY + 1.3 * dy));
+			// a repaint of a part of the panel draws that part as the whole one does
+			sheet = paint(chart, new Rectangle(250, 100, 200, 200));
+			Assert.True(routeAt(sheet, centerX + dx, centerY + dy));
 
 			click(chart, "toolBarButton7");	// Zoom IN
 			sheet = paint(chart);

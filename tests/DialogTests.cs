@@ -45,7 +45,12 @@ namespace TorreVio.Tests
 			call(convert, "decodePosition", w, "lat  33\u00f852.500000s lon 018\u00f815.000000w");
 			Assert.Equal(-33.875, w.latitude, 9);
 			Assert.Equal(-18.25, w.longitude, 9);
-			Assert.Equal("4\u00f815.000000", call(convert, "getEcdisDegString", -4.25));
+			string lat = (string)call(convert, "getEcdisDegString", -4.25, 2);
+			Assert.Equal("04\u00f815.000000", lat);
+			// what the export writes for a latitude under 10 and a longitude under 100 decodes again
+			call(convert, "decodePosition", w, "lat  " + lat + "s lon " + call(convert, "getEcdisDegString", 4.25, 3) + "e");
+			Assert.Equal(-4.25, w.latitude, 9);
+			Assert.Equal(4.25, w.longitude, 9);
 			convert.Dispose();
 		}
 
@@ -147,7 +152,14 @@ namespace TorreVio.Tests
 			try { Convert.ToDouble("x"); } catch (FormatException e) { notANumber = e.Message; }
 			leave(form, "textBoxLonMin", "x");
 			Assert.Equal(notANumber, error("textBoxLonMin"));
-			form.Dispose();
+
+			// OK keeps the dialog open while a value is wrong, and closes it once all are put right
+			((Button)StartTests.Field(form, "buttonOK")).PerformClick();
+			Assert.Equal(DialogResult.None, form.DialogResult);
+			leave(form, "textBoxLatMin", "30");
+			leave(form, "textBoxLonDeg", "4");
+			leave(form, "textBoxLonMin", "15");
+			Assert.Equal(DialogResult.OK, Click(form, "buttonOK"));
 		}
 	}
 }

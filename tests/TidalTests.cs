@@ -92,6 +92,20 @@ namespace TorreVio.Tests
 		}
 
 		[Fact]
+		public void QuarterDiurnalTermScalesWithTheSquareOfTheCombinedSemidiurnalAmplitude()
+		{
+			ClassTidalCalculations tide = s2Port(null);
+			weather.standardport[0].S2H = 2;
+			weather.standardport[0].f4 = 0.05;
+			// Less ML and S2, heights a quarter of the 58 degree period apart give the term's cosine and
+			// sine: S2 alone combines to 2, so the term is 2 * 2 * 0.05 high.
+			double quarter = 90 / 58.0;
+			double c = tide.GetTidalHeight(day) - 2 - 2;
+			double s = tide.GetTidalHeight(day.AddHours(quarter)) - 2 - 2 * Math.Cos(30 * quarter * Math.PI / 180);
+			Assert.Equal(0.2, Math.Sqrt(c * c + s * s), 6);
+		}
+
+		[Fact]
 		public void TidalPointShiftsTimeByMeanDifferenceAndScalesHeightOffsets()
 		{
 			DatasetWeather.tidalpointRow tp = tidalPoint();
