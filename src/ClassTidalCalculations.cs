@@ -66,13 +66,13 @@ namespace TorreVio
         {
             TimeSpan dtmp = utc - tstart;
             double t = dtmp.TotalHours;
-            t = t + (double)sp.timezone;
+            t = t + sp.timezone;
             double tshift;
             if (tp != null)
             {
                 // Time shift is the mean of the high and low water differences, e.g. HW +1.0 h and
                 // LW +0.5 h shift t by 0.75 h.
-                tshift = ((double)tp.HWdiffhrs + (double)tp.LWdiffhrs) / 2;
+                tshift = (tp.HWdiffhrs + tp.LWdiffhrs) / 2;
                 t = t - tshift;
             }
             // Each constituent adds amplitude times the cosine of its phase minus its speed in

@@ -175,43 +175,43 @@ namespace TorreVio
         public bool HasFixedRpm
         {
             get { return this.checkBoxConstantrpm.Checked; }
-            set { this.checkBoxConstantrpm.Checked = (bool)value; }
+            set { this.checkBoxConstantrpm.Checked = value; }
         }
 
         public bool HasCurrentCorrection
         {
             get { return this.checkBoxCurrentCorrection.Checked; }
-            set { this.checkBoxCurrentCorrection.Checked = (bool)value; }
+            set { this.checkBoxCurrentCorrection.Checked = value; }
         }
 
         public bool HasDraftCorrection
         {
             get { return checkBoxDraftCorrection.Checked; }
-            set { checkBoxDraftCorrection.Checked = (bool)value; }
+            set { checkBoxDraftCorrection.Checked = value; }
         }
 
         public bool HasReduceCorrection
         {
             get { return checkBoxReduceCorrection.Checked; }
-            set { checkBoxReduceCorrection.Checked = (bool)value; }
+            set { checkBoxReduceCorrection.Checked = value; }
         }
 
         public bool HasSwellCorrection
         {
             get { return checkBoxSwellCorrection.Checked; }
-            set { checkBoxSwellCorrection.Checked = (bool)value; }
+            set { checkBoxSwellCorrection.Checked = value; }
         }
 
         public bool HasUKCCorrection
         {
             get { return checkBoxUKCCorrection.Checked; }
-            set { checkBoxUKCCorrection.Checked = (bool)value; }
+            set { checkBoxUKCCorrection.Checked = value; }
         }
 
         public bool HasWindCorrection
         {
             get { return checkBoxWindCorrection.Checked; }
-            set { checkBoxWindCorrection.Checked = (bool)value; }
+            set { checkBoxWindCorrection.Checked = value; }
         }
         #endregion
     }
