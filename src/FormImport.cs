@@ -178,7 +178,7 @@ namespace TorreVio
 		{
 			treeView1.Nodes.Clear();
 
-			TreeNode vesselnode,vnode,vessel,obc;
+			TreeNode vesselnode,vnode,voyagenode,obc;
 
 			if(voyageimport.vessel.Count>0)
 			{
@@ -202,14 +202,14 @@ namespace TorreVio
 					// vessel in the file is not listed, though it is still imported.
 					foreach(DatasetVoyages.voyageRow drv in dr.GetvoyageRows())
 					{
-						vessel=new TreeNode();
-						vessel.Tag=drv;
-						vessel.Text=drv.voynumber;
-						vessel.Checked=false;
-						vessel.ImageIndex=4;
-						vessel.SelectedImageIndex=5;
+						voyagenode=new TreeNode();
+						voyagenode.Tag=drv;
+						voyagenode.Text=drv.voynumber;
+						voyagenode.Checked=false;
+						voyagenode.ImageIndex=4;
+						voyagenode.SelectedImageIndex=5;
 
-						vnode.Nodes.Add(vessel);
+						vnode.Nodes.Add(voyagenode);
 					}
 
 					// This node has no Tag and no children. It only marks that the vessel brings
@@ -231,7 +231,7 @@ namespace TorreVio
 				treeView1.Nodes.Add(vesselnode);
 			}
 
-			TreeNode routeportnode,rbeans,rbean,rpilot,renviroment;
+			TreeNode routeportnode,portnode,routenode,systemnode,vtisnode;
 
 			if(routeimport.arrivalport.Count>0)
 			{
@@ -244,71 +244,71 @@ namespace TorreVio
 
 				foreach(DatasetRoutes.arrivalportRow drow in routeimport.arrivalport)
 				{
-					rbeans=new TreeNode();
-					rbeans.Tag=drow;
-					rbeans.Text=drow.Name;
-					rbeans.ImageIndex=2;
-					rbeans.SelectedImageIndex=3;
-					rbeans.Checked=false;
+					portnode=new TreeNode();
+					portnode.Tag=drow;
+					portnode.Text=drow.Name;
+					portnode.ImageIndex=2;
+					portnode.SelectedImageIndex=3;
+					portnode.Checked=false;
 
 					foreach(DatasetRoutes.routeRow rrow in drow.GetrouteRows())
 					{
-						rbean=new TreeNode();
-						rbean.Tag=rrow;
-						rbean.Text=rrow.description;
-						rbean.ImageIndex=4;
-						rbean.SelectedImageIndex=5;
-						rbean.Checked=false;
+						routenode=new TreeNode();
+						routenode.Tag=rrow;
+						routenode.Text=rrow.description;
+						routenode.ImageIndex=4;
+						routenode.SelectedImageIndex=5;
+						routenode.Checked=false;
 
-						rbeans.Nodes.Add(rbean);
+						portnode.Nodes.Add(routenode);
 					}
 
-					routeportnode.Nodes.Add(rbeans);
+					routeportnode.Nodes.Add(portnode);
 				}
 				treeView1.Nodes.Add(routeportnode);
 			}
 
 			if(routeimport.VTIS.Count>0)
 			{
-				renviroment=new TreeNode();
-				renviroment.Tag=null;
-				renviroment.Text="VTIS systems";
-				renviroment.ImageIndex=13;
-				renviroment.SelectedImageIndex=13;
+				vtisnode=new TreeNode();
+				vtisnode.Tag=null;
+				vtisnode.Text="VTIS systems";
+				vtisnode.ImageIndex=13;
+				vtisnode.SelectedImageIndex=13;
 
 				foreach(DatasetRoutes.VTISRow vrow in routeimport.VTIS)
 				{
-					rpilot=new TreeNode();
-					rpilot.Tag=vrow;
-					rpilot.Text=vrow.name;
-					rpilot.ImageIndex=13;
-					rpilot.SelectedImageIndex=13;
+					systemnode=new TreeNode();
+					systemnode.Tag=vrow;
+					systemnode.Text=vrow.name;
+					systemnode.ImageIndex=13;
+					systemnode.SelectedImageIndex=13;
 
-					renviroment.Nodes.Add(rpilot);
+					vtisnode.Nodes.Add(systemnode);
 				}
-				treeView1.Nodes.Add(renviroment);
+				treeView1.Nodes.Add(vtisnode);
 			}
 
 			// Observations appear as a single node with no per-row children.
 			if(weatherimport.obs.Count>0)
 			{
-				TreeNode renvironment=new TreeNode();
-				renvironment.Tag=null;
-				renvironment.Text="Weather observations";
-				renvironment.Checked=false;
-				renvironment.ImageIndex=10;
-				renvironment.SelectedImageIndex=10;
-				treeView1.Nodes.Add(renvironment);
+				TreeNode weathernode=new TreeNode();
+				weathernode.Tag=null;
+				weathernode.Text="Weather observations";
+				weathernode.Checked=false;
+				weathernode.ImageIndex=10;
+				weathernode.SelectedImageIndex=10;
+				treeView1.Nodes.Add(weathernode);
 			}
 
 			if(weatherimport.meteoarea.Count>0)
 			{
-				TreeNode renvironment=new TreeNode();
-				renvironment.Tag=null;
-				renvironment.Text="Weather reports";
-				renvironment.Checked=false;
-				renvironment.ImageIndex=12;
-				renvironment.SelectedImageIndex=12;
+				TreeNode weathernode=new TreeNode();
+				weathernode.Tag=null;
+				weathernode.Text="Weather reports";
+				weathernode.Checked=false;
+				weathernode.ImageIndex=12;
+				weathernode.SelectedImageIndex=12;
 				
 				foreach(DatasetWeather.meteoareaRow mrow in weatherimport.meteoarea)
 				{
@@ -319,19 +319,19 @@ namespace TorreVio
 					metforecast.ImageIndex=6;
 					metforecast.SelectedImageIndex=7;
 
-					renvironment.Nodes.Add(metforecast);
+					weathernode.Nodes.Add(metforecast);
 				}
-				treeView1.Nodes.Add(renvironment);
+				treeView1.Nodes.Add(weathernode);
 			}
 				
 			if(weatherimport.storm.Count>0)
 			{
-				TreeNode renvironment=new TreeNode();
-				renvironment.Tag=null;
-				renvironment.Text="Tropical Storms";
-				renvironment.Checked=false;
-				renvironment.ImageIndex=11;
-				renvironment.SelectedImageIndex=11;
+				TreeNode weathernode=new TreeNode();
+				weathernode.Tag=null;
+				weathernode.Text="Tropical Storms";
+				weathernode.Checked=false;
+				weathernode.ImageIndex=11;
+				weathernode.SelectedImageIndex=11;
 				foreach(DatasetWeather.stormRow srow in weatherimport.storm)
 				{
 					TreeNode report=new TreeNode();
@@ -340,10 +340,10 @@ namespace TorreVio
 					report.Checked=false;
 					report.ImageIndex=6;
 					report.SelectedImageIndex=7;
-					renvironment.Nodes.Add(report);
+					weathernode.Nodes.Add(report);
 				}
 
-				treeView1.Nodes.Add(renvironment);
+				treeView1.Nodes.Add(weathernode);
 			}
 		}
 
